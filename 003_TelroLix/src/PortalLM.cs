@@ -73,7 +73,8 @@ namespace TelroLix
 		/// <summary>
 		/// This follows the pattern shared by every public call. The out values are zeroed first,
 		/// so they hold "" or 0 whenever the reply has no data block. A transport failure returns
-		/// immediately. Otherwise, any errorInfo in the reply becomes the last error.
+		/// immediately. Otherwise, any errorInfo in the reply becomes the last error, and its code
+		/// is returned.
 		/// </summary>
 		public static ErrorCode checkFullVersion(string application, string userName, string organisation, string serialNo, string licenceKey, out string moduleShortCut, out int maxLicences)
 		{
@@ -123,9 +124,8 @@ namespace TelroLix
 				setLastErrorJsonInfo(getModuleInfoReturn.errorInfo);
 			}
 			// A message with code ERR_OK, such as an errorInfo carrying only text, is reported as
-			// ERR_NO_CONNECTION. A non-OK code with an empty message falls through and returns
-			// ERR_OK.
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			// ERR_NO_CONNECTION. A non-OK code is returned even when its message is empty.
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -187,7 +187,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getFloatingInfoReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -236,7 +236,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getFloatingInfoReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -287,7 +287,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getFloatingInfoReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -338,7 +338,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getFloatingInfoReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -387,7 +387,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getFloatingInfoReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -441,7 +441,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getApplicKeyReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -501,7 +501,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getApplicKeyReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -560,7 +560,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getApplicKeyReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}
@@ -838,7 +838,7 @@ namespace TelroLix
 				}
 				setLastErrorJsonInfo(getPortalSessionReturn.errorInfo);
 			}
-			if (!string.IsNullOrEmpty(httpLastErrorMessage)) {
+			if (!string.IsNullOrEmpty(httpLastErrorMessage) || httpLastErrorCode != ErrorCode.ERR_OK) {
 				if (httpLastErrorCode == ErrorCode.ERR_OK) return ErrorCode.ERR_NO_CONNECTION;
 				return httpLastErrorCode;
 			}

@@ -126,7 +126,9 @@ namespace CADDYFRAMELib
 		CMD_INACTIVE = 4,
 		CMD_INVISIBLE = 8,
 		CMD_ONLY_2D = 0x10,
-		CMD_ONLY_3D = 0x20
+		CMD_ONLY_3D = 0x20,
+		CMD_MUST_CHOOSE = 0x40,
+		CMD_MAYBE_TRANSPARENT = 0x80
 	}
 	/// <summary>
 	/// Bit flags; POINTDEF_NONE (0) means no modifier is set.
