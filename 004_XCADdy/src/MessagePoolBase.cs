@@ -6,7 +6,6 @@ using MelraLor;
 
 using CADDYFRAMELib;
 using CADDYMODELLib;
-using CADDYGRAPHICSLib;
 using CADDYDATATYPESLib;
 
 

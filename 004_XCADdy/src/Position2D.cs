@@ -6,9 +6,7 @@ using MelraLor;
 
 using CADDYFRAMELib;
 using CADDYMODELLib;
-using CADDYGRAPHICSLib;
 using CADDYDATATYPESLib;
-using CADdyController;
 using System.Dynamic;
 
 namespace XCADdy
