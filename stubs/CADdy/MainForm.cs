@@ -21,7 +21,8 @@ namespace CADdyHost
 			ClientSize = new Size(640, 400);
 			Controls.Add(_output);
 			Controls.Add(_commandLine);
-			_host.Output += line => _output.AppendText(line + Environment.NewLine);
+			// Host calls may come from an add-in's worker thread; the box is written on its own.
+			_host.Output += line => _output.BeginInvoke(new Action(() => _output.AppendText(line + Environment.NewLine)));
 			_commandLine.KeyDown += CommandLineKeyDown;
 			Application.Idle += (sender, e) => _host.RunQueue();
 		}

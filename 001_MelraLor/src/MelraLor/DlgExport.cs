@@ -5,7 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using CADdy;
+using static MelraLor.CADdy;
 using CADDYMODELLib;
 using Newtonsoft.Json;
 
@@ -55,6 +55,7 @@ namespace MelraLor
         internal bool CreateZipFile;
         internal string SkyboxPath;
         internal string Format;
+        internal string CommandAfterExport;
 
         internal double[] POIPosition;
         internal double[] POITarget;
@@ -608,6 +609,9 @@ namespace MelraLor
             {
                 cmd = FrameManager.ScanCmdLine(data, 1);
                 param = FrameManager.ScanCmdLine(data, 2);
+                // Tokens 3 and 4: the target folder and the command to run after a good export.
+                TargetDir = FrameManager.ScanCmdLine(data, 3);
+                CommandAfterExport = FrameManager.ScanCmdLine(data, 4);
             }
             catch
             {
@@ -789,7 +793,7 @@ namespace MelraLor
             
             StoreSettings();
             // The flag is passed on to the export command with a leading space.
-            string par = Goto2D ? " -goto2D" : "";
+            string par = Goto2D ? " -goto2d" : "";
             FrameManager.SendCommand(".CADdyWebExport.Export" + par);
         }
 
@@ -997,10 +1001,11 @@ namespace MelraLor
             config.SkyboxSourcePath = SkyboxPath;
             config.ListPOI = ListPOI;
             config.Format = Format;
+            config.CommandAfterExport = CommandAfterExport;
 
             // Exporting with a separate viewer copies the result; otherwise the result is opened
             // in the browser.
-            config.actionAfterExport = config.CustomerExport ? WebExporterConfiguration.ActionAfterExport.COPY : WebExporterConfiguration.ActionAfterExport.OPEN_VIEW_IN_BROWSER;
+            config.actionAfterExport = config.CustomerExport ? WebExporterConfiguration.ActionAfterExport.COPY_TO_CLIPBOARD : WebExporterConfiguration.ActionAfterExport.OPEN_HTML;
         }
     }
 }

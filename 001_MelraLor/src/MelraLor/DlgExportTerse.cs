@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CADDYFRAMELib;
 using CADDYMODELLib;
-using CADDYPICKINGLib;
-using CADDYPARTLib;
-using CADDYVIEWER3DLib;
-using CADDYFEATURELib;
 using CADDYDATATYPESLib;
 
 namespace MelraLor
@@ -194,7 +190,7 @@ namespace MelraLor
             conf.ListPOI = ListPOI;
             // Customer exports open a browser afterwards; all others copy to the clipboard.
             conf.actionAfterExport = conf.CustomerExport
-                ? WebExporterConfiguration.ActionAfterExport.START_BROWSER
+                ? WebExporterConfiguration.ActionAfterExport.OPEN_HTML
                 : WebExporterConfiguration.ActionAfterExport.COPY_TO_CLIPBOARD;
         }
 

@@ -1,4 +1,3 @@
-using CADDYDATAMODELLib;
 using System;
 using System.Collections.Generic;
 using CADDYDATATYPESLib;

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using AMS.Profile;
 using System.Windows.Forms;
-using CADdy;
-using Rebim;
-using Rebim.AcisApp;
-using Rebim.CADhost;
+using static MelraLor.CADdy;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
 
 namespace MelraLor
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rebim;
 
 namespace MelraLor
 {
@@ -13,7 +12,8 @@ namespace MelraLor
             NO_ACTION,
             OPEN_HTML,
             CALL_ELEKTRON,
-            CALL_ELEKTRON_LNK
+            CALL_ELEKTRON_LNK,
+            COPY_TO_CLIPBOARD
         }
         internal string TargetDir;
         internal string Usecase;
@@ -36,6 +36,10 @@ namespace MelraLor
         internal bool CustomerExport;
         internal ActionAfterExport actionAfterExport;
         internal bool CreateZipFile;
+        /// <summary>
+        /// Run by the exporter once an export has finished well; it reads and clears it.
+        /// </summary>
+        internal string CommandAfterExport;
 
         static WebExporterConfiguration _theConfig = null;
         /// <summary>

@@ -101,7 +101,7 @@ namespace MelraLor
         internal static CultureInfo CultureInfoENUS { get => _theCultureInfoENUS; }
 
         /// <summary>
-        /// Never set in the shown code, so both values stay 0.
+        /// Set by Init from the model's global resolution.
         /// </summary>
         private static double _theMinDist, _theMinAngle;
 
@@ -114,6 +114,26 @@ namespace MelraLor
         /// Minimal angle (rad) for 2 vectors.
         /// </summary>
         internal static double MinAngle { get => _theMinAngle; }
+
+        /// <summary>
+        /// Binds the connections to <c>CADdy</c>, the counterpart of <c>DisposeGlobals</c>.
+        /// </summary>
+        internal static void Init(CoCADdy theCADdy)
+        {
+            TheCADdy = theCADdy;
+            DataTypesManager = (ICADdyDataTypesManager)TheCADdy["CADdyDataTypes.CADdyDataTypesManager"];
+            ModelManager = (ICADdyModelManager)TheCADdy.ModelManager;
+            Factory2D = ModelManager.Factory2D;
+            Factory3D = ModelManager.Factory3D;
+            FrameManager = (ICADdyFrameManager)TheCADdy.FrameManager;
+            TargetManager = FrameManager.TargetManager;
+            UndoRedoManager = FrameManager.UndoRedoManager;
+            PartsManager = (ICADdyPartManager)TheCADdy["CADdy.CADdyPartManager"];
+            DimensionManager = (ICADdyDimensionManager)TheCADdy["CADdy.CADdyDimensionManager"];
+            UIManager = (ICADdyUIManager)TheCADdy.UIManager;
+            _theMinDist = ModelManager.GlobalResolution.ResolutionDistance;
+            _theMinAngle = ModelManager.GlobalResolution.ResolutionAngle;
+        }
 
         /// <summary>
         /// Since <c>CADdy</c> does not unload AddIns, we can't do static disposing. But we can dispose connections to <c>CADdy</c>.

@@ -220,6 +220,21 @@ namespace CADdyHost
 				action.Sink.ActionDestroy();
 		}
 
+		public void Prompt(string sText)
+		{
+			_host.Write("prompt: " + sText);
+		}
+
+		public ICADdyObject AuxWindow(string sKey)
+		{
+			Options window;
+			if (!_windows.TryGetValue(sKey, out window))
+				_windows[sKey] = window = new Options(sKey, new Dictionary<string, object> { { "Left", 0 }, { "Top", 0 }, { "Width", 0 }, { "Height", 0 } });
+			return window;
+		}
+
+		private readonly Dictionary<string, Options> _windows = new Dictionary<string, Options>();
+
 		// messages
 
 		public CADdyMessage CreateMessage(string sPool, string sKey, string sText)

@@ -73,6 +73,14 @@ namespace CADdyHost
 		public IMelraLor Load(string assemblyPath, string className)
 		{
 			Assembly assembly = Assembly.LoadFrom(assemblyPath);
+			// Assemblies the add-in brings are found beside it, whatever version is asked for (its
+			// forms' resource reader asks for System.Resources.Extensions 4.0.0.0).
+			string dir = Path.GetDirectoryName(Path.GetFullPath(assemblyPath));
+			AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+			{
+				string file = Path.Combine(dir, new AssemblyName(e.Name).Name + ".dll");
+				return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+			};
 			Type type = assembly.GetType(className, true);
 			IMelraLor addIn = (IMelraLor)Activator.CreateInstance(type);
 			addIn.Init(_app);

@@ -65,6 +65,20 @@ namespace CADDYFRAMELib
 		/// </summary>
 		[DispId(12)]
 		void SaveMessagesOfPool([In] [MarshalAs(UnmanagedType.BStr)] string sPool);
+
+		/// <summary>
+		/// Shows the running action's prompt.
+		/// </summary>
+		[DispId(13)]
+		void Prompt([In] [MarshalAs(UnmanagedType.BStr)] string sText);
+
+		/// <summary>
+		/// The object that keeps the placement of an add-in's window under its key (Left, Top,
+		/// Width, Height; a width of 0 until it is saved).
+		/// </summary>
+		[DispId(14)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		CADDYMODELLib.ICADdyObject AuxWindow([In] [MarshalAs(UnmanagedType.BStr)] string sKey);
 	}
 
 	[ComImport, Guid("EBD378CA-0B52-48A0-9B30-E05D32AB5345"), TypeIdentifier]
