@@ -13,7 +13,13 @@ namespace MelraLor
     /// </summary>
     public class AwsUpload
     {
-        private string baseUploadUrl = "https://api.cloudexport.example/prod/files/";
+        /// <summary>
+        /// The API's base address; the "url" key in the [Api] section of CloudExport.ini, next to
+        /// the add-in, overrides the built-in default. It must end with "/".
+        /// </summary>
+        private static string apiUrl = IniFile.GetIniFileString(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "CloudExport.ini"), "Api", "url", "https://api.cloudexport.example/prod/");
+
+        private string baseUploadUrl = apiUrl + "files/";
 
         /// <summary>
         /// Files are uploaded from below this folder, and the part of each path after it becomes
@@ -125,7 +131,7 @@ namespace MelraLor
                     // add api key to header
                     client.DefaultRequestHeaders.Add("RendaZo-ApiKey", "YOUR_API_KEY");
 
-                    var response = await client.GetAsync("https://api.cloudexport.example/prod/export?room=" + room);
+                    var response = await client.GetAsync(apiUrl + "export?room=" + room);
 
                     if (response.IsSuccessStatusCode)
                     {
@@ -147,7 +153,7 @@ namespace MelraLor
 
         /// <summary>
         /// Returns the pre-signed URL with its JSON quotes trimmed, or null if the status is not a
-        /// success.
+        /// success or the API does not answer.
         /// </summary>
         public async Task<string> UploadPrepare(string uploadUrl)
         {
@@ -155,7 +161,17 @@ namespace MelraLor
             {
                 client.DefaultRequestHeaders.Add("RendaZo-ApiKey", "YOUR_API_KEY");
 
-                var response = await client.PutAsync(uploadUrl, null);
+                HttpResponseMessage response;
+
+                try
+                {
+                    response = await client.PutAsync(uploadUrl, null);
+                }
+                catch (HttpRequestException)
+                {
+                    // No answer at all (the API is down) counts as a refusal.
+                    return null;
+                }
 
                 if (response.IsSuccessStatusCode)
                 {
