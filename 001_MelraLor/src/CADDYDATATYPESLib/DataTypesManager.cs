@@ -60,5 +60,13 @@ namespace CADDYDATATYPESLib {
     [DispId(7)]
     [return: MarshalAs(UnmanagedType.Interface)]
     CADdy3DTransform Create3DTransform();
+
+    [DispId(8)]
+    [return: MarshalAs(UnmanagedType.Interface)]
+    CADdy3DPosition Create3DPosition([In] double dX, [In] double dY, [In] double dZ);
+
+    [DispId(9)]
+    [return: MarshalAs(UnmanagedType.Interface)]
+    CADdy3DVector Create3DVector([In] double dX, [In] double dY, [In] double dZ);
   }
 }

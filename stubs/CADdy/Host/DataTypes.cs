@@ -5,7 +5,7 @@ using CADDYDATATYPESLib;
 
 namespace CADdyHost
 {
-	internal class DataTypesManager : ICADdyDataTypesManager, ICADdyDataTypesManager3D
+	internal class DataTypesManager : ICADdyDataTypesManager
 	{
 		public CADdyAngle CreateAngle(double dAngle) { return new Angle(dAngle); }
 		public CADdyAngleRel CreateAngleRel(double dAngleRel) { return new Angle(dAngleRel); }

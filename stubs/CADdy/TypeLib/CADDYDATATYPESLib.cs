@@ -123,35 +123,6 @@ namespace CADDYDATATYPESLib
 		double ResolutionAngle { [DispId(2)] get; }
 	}
 
-	/// <summary>
-	/// The 3D creators of the data types manager. The add-ins' embedded ICADdyDataTypesManager does
-	/// not declare them, so XCADdy reaches them through the extension methods below.
-	/// </summary>
-	[ComImport, Guid("71166484-9164-4D14-8F0C-A969D84B86C8"), TypeIdentifier]
-	public interface ICADdyDataTypesManager3D
-	{
-		[DispId(8)]
-		[return: MarshalAs(UnmanagedType.Interface)]
-		CADdy3DPosition Create3DPosition([In] double dX, [In] double dY, [In] double dZ);
-
-		[DispId(9)]
-		[return: MarshalAs(UnmanagedType.Interface)]
-		CADdy3DVector Create3DVector([In] double dX, [In] double dY, [In] double dZ);
-	}
-
-	public static class CADdyDataTypesManagerExtensions
-	{
-		public static CADdy3DPosition Create3DPosition(this ICADdyDataTypesManager manager, double dX, double dY, double dZ)
-		{
-			return ((ICADdyDataTypesManager3D)manager).Create3DPosition(dX, dY, dZ);
-		}
-
-		public static CADdy3DVector Create3DVector(this ICADdyDataTypesManager manager, double dX, double dY, double dZ)
-		{
-			return ((ICADdyDataTypesManager3D)manager).Create3DVector(dX, dY, dZ);
-		}
-	}
-
 	// coclasses
 	[ComImport, Guid("A0A18086-15FC-4A0D-900B-DBCF9022B391"), TypeIdentifier]
 	public interface CADdy2DPosition : ICADdy2DPosition { }
