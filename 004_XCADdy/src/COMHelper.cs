@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -20,33 +21,38 @@ namespace XCADdy
         // returns the display names of all objects in the running object table
         public static Array GetRunningCOMObjectNames()
         {
-            List<string> names = new List<string>();
-            IRunningObjectTable rot;
-            IBindCtx ctx;
-            IMoniker[] monikers = new IMoniker[1];
-
-            Marshal.ThrowExceptionForHR(GetRunningObjectTable(0, out rot));
-            Marshal.ThrowExceptionForHR(CreateBindCtx(0, out ctx));
-
-            IEnumMoniker enumMoniker;
-            rot.EnumRunning(out enumMoniker);
-            while (enumMoniker.Next(1, monikers, IntPtr.Zero) == 0)
-            {
-                string name;
-                monikers[0].GetDisplayName(ctx, null, out name);
-                names.Add(name);
-            }
-            return names.ToArray();
+            return RunningMonikers(RunningObjectTable()).Select(entry => entry.Key).ToArray();
         }
 
         // returns the object registered under the display name sName (or null)
         public static object GetRunningCOMObjectByName(string sName)
         {
+            IRunningObjectTable rot = RunningObjectTable();
+
+            foreach (KeyValuePair<string, IMoniker> entry in RunningMonikers(rot))
+            {
+                if (entry.Key == sName)
+                {
+                    object obj;
+                    return rot.GetObject(entry.Value, out obj) == 0 ? obj : null;
+                }
+            }
+            return null;
+        }
+
+        private static IRunningObjectTable RunningObjectTable()
+        {
             IRunningObjectTable rot;
+            Marshal.ThrowExceptionForHR(GetRunningObjectTable(0, out rot));
+            return rot;
+        }
+
+        // the monikers of the running object table with their display names
+        private static IEnumerable<KeyValuePair<string, IMoniker>> RunningMonikers(IRunningObjectTable rot)
+        {
             IBindCtx ctx;
             IMoniker[] monikers = new IMoniker[1];
 
-            Marshal.ThrowExceptionForHR(GetRunningObjectTable(0, out rot));
             Marshal.ThrowExceptionForHR(CreateBindCtx(0, out ctx));
 
             IEnumMoniker enumMoniker;
@@ -55,13 +61,8 @@ namespace XCADdy
             {
                 string name;
                 monikers[0].GetDisplayName(ctx, null, out name);
-                if (name == sName)
-                {
-                    object obj;
-                    return rot.GetObject(monikers[0], out obj) == 0 ? obj : null;
-                }
+                yield return new KeyValuePair<string, IMoniker>(name, monikers[0]);
             }
-            return null;
         }
     }
 }
