@@ -146,43 +146,58 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job5_ChoosePoint_FillsCameraAndAddsLocation_RaisedByHeight()
+        public void Job5_ChoosePoint_FillsCameraAndAddsLocation_RaisedByHeight_WithDecimalPointsUnderAnyCulture()
         {
             Ui(() =>
             {
-                using (Env env = new Env())
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                // Comma is the decimal separator here and the coordinates' separator in the fields.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
                 {
-                    env.Write(env.Home + "WebExport.ini", "[Messe]\nHoehe=2\n");
-                    env.Load();
-                    env.Host.Type(Pool + "ExportToWeb");
-                    DlgExport dlg = DlgExport.TheDialog;
-                    Pump();
-                    Find<ComboBox>(dlg, "comboBox1").SelectedIndex = 1;
-                    Find<CheckBox>(dlg, "checkUseAutoPosition").Checked = false;
+                    using (Env env = new Env())
+                    {
+                        env.Write(env.Home + "WebExport.ini", "[Messe]\nHoehe=2\n");
+                        env.Load();
+                        env.Host.Type(Pool + "ExportToWeb");
+                        DlgExport dlg = DlgExport.TheDialog;
+                        Pump();
+                        Find<ComboBox>(dlg, "comboBox1").SelectedIndex = 1;
+                        Find<CheckBox>(dlg, "checkUseAutoPosition").Checked = false;
 
-                    Click(dlg, "buttonChoosePoint");
-                    env.Host.RunQueue();
-                    env.Host.Type("1 2 3");
-                    env.Host.Type("4 5 6");
-                    Assert.Equal("1, 2, 5", Find<TextBox>(dlg, "textCameraPosition").Text);
-                    Assert.Equal("4, 5, 8", Find<TextBox>(dlg, "textCameraTarget").Text);
-                    Assert.Contains(env.Output, l => l.Contains("Position wählen"));
-                    Assert.Contains(env.Output, l => l.Contains("Zielpunkt wählen"));
+                        Click(dlg, "buttonChoosePoint");
+                        env.Host.RunQueue();
+                        env.Host.Type("1.5 2 3");
+                        env.Host.Type("4 5 6");
+                        Assert.Equal("1.5, 2, 5", Find<TextBox>(dlg, "textCameraPosition").Text);
+                        Assert.Equal("4, 5, 8", Find<TextBox>(dlg, "textCameraTarget").Text);
+                        Assert.Contains(env.Output, l => l.Contains("Position wählen"));
+                        Assert.Contains(env.Output, l => l.Contains("Zielpunkt wählen"));
 
-                    Click(dlg, "buttonAdd");
-                    env.Host.RunQueue();
-                    env.Host.Select(7, 8, 9);
-                    env.Host.Type("0 0 0");
-                    DataGridViewRow row = Find<DataGridView>(dlg, "dataGridView1").Rows.Cast<DataGridViewRow>().Single();
-                    Assert.Equal(new object[] { true, "Position", "7, 8, 11", "0, 0, 2" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+                        Click(dlg, "buttonAdd");
+                        env.Host.RunQueue();
+                        env.Host.Select(7, 8, 9);
+                        env.Host.Type("0.5 0 0");
+                        DataGridViewRow row = Find<DataGridView>(dlg, "dataGridView1").Rows.Cast<DataGridViewRow>().Single();
+                        Assert.Equal(new object[] { true, "Position", "7, 8, 11", "0.5, 0, 2" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+                        Find<TextBox>(dlg, "textTarget").Text = env.Target;
+                        Click(dlg, "buttonExport");
+                        Assert.Empty(env.Host.Errors);
+                        Assert.Equal(new[] { 1.5, 5, -2 }, WebExporterConfiguration.TheConfig.CameraPosition);
+                        Assert.Equal(new[] { 0.5, 0, 2 }, WebExporterConfiguration.TheConfig.ListPOI.Single().Target);
 
-                    // Esc ends it: the next point is no point event any more.
-                    Click(dlg, "buttonAdd");
-                    env.Host.RunQueue();
-                    env.Host.Type("esc");
-                    env.Host.Type("1 1 1");
-                    env.Host.Type("2 2 2");
-                    Assert.Single(Find<DataGridView>(dlg, "dataGridView1").Rows.Cast<DataGridViewRow>());
+                        // Esc ends it: the next point is no point event any more.
+                        Click(dlg, "buttonAdd");
+                        env.Host.RunQueue();
+                        env.Host.Type("esc");
+                        env.Host.Type("1 1 1");
+                        env.Host.Type("2 2 2");
+                        Assert.Single(Find<DataGridView>(dlg, "dataGridView1").Rows.Cast<DataGridViewRow>());
+                    }
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
                 }
             });
         }
@@ -312,7 +327,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void ModelFindChild_SearchesDescendantsOnly()
+        public void ModelFindChild_SearchesTopLevelChildrenAndDescendants()
         {
             Model model = new Model();
             Model.Child top = new Model.Child("group", "Top", "", false, true, "", "");
@@ -321,7 +336,7 @@ namespace WebExport.Tests
             model.Children.Add(top);
             top.Children.Add(inner);
             inner.Children.Add(leaf);
-            Assert.Null(model.FindChild(top.Id));
+            Assert.Same(top, model.FindChild(top.Id));
             Assert.Same(inner, model.FindChild(inner.Id));
             Assert.Same(leaf, model.FindChild(leaf.Id));
             Assert.Null(model.FindChild("none"));

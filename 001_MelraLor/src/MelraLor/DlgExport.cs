@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -658,12 +659,12 @@ namespace MelraLor
             //Fill double Position with Camera
             if (arrCP.Length == 3)
             {
-                // Only the number of parts is checked. TryParse uses the current culture, and a
-                // part that fails to parse becomes 0 without an error. Because the text is split
-                // on commas, the numbers themselves must not contain a comma.
-                double.TryParse(arrCP[0], out double x);
-                double.TryParse(arrCP[1], out double y);
-                double.TryParse(arrCP[2], out double z);
+                // Only the number of parts is checked. TryParse reads a decimal point whatever the
+                // culture, because the text is split on commas, and a part that fails to parse
+                // becomes 0 without an error.
+                double.TryParse(arrCP[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double x);
+                double.TryParse(arrCP[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double y);
+                double.TryParse(arrCP[2], NumberStyles.Float, CultureInfo.InvariantCulture, out double z);
                 // The camera axes are reordered here: the second stored value is the typed Z and
                 // the third is the negated typed Y. For example, "10, 20, 5" is stored as {10, 5,
                 // -20}.
@@ -686,9 +687,9 @@ namespace MelraLor
             if (arrCT.Length == 3)
             {
 
-                double.TryParse(arrCT[0], out double x);
-                double.TryParse(arrCT[1], out double y);
-                double.TryParse(arrCT[2], out double z);
+                double.TryParse(arrCT[0], NumberStyles.Float, CultureInfo.InvariantCulture, out double x);
+                double.TryParse(arrCT[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double y);
+                double.TryParse(arrCT[2], NumberStyles.Float, CultureInfo.InvariantCulture, out double z);
                 CameraTarget[0] = x;
                 CameraTarget[1] = z;
                 CameraTarget[2] = y * (-1);
@@ -732,9 +733,9 @@ namespace MelraLor
                     // Point of interest coordinates are stored in the order typed, without the
                     // axis swap used for the camera. A cell with fewer than three parts throws
                     // here, and that exception is caught below.
-                    double.TryParse(arrCOfI[0], out dblCOfI[0]);
-                    double.TryParse(arrCOfI[1], out dblCOfI[1]);
-                    double.TryParse(arrCOfI[2], out dblCOfI[2]);
+                    double.TryParse(arrCOfI[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dblCOfI[0]);
+                    double.TryParse(arrCOfI[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dblCOfI[1]);
+                    double.TryParse(arrCOfI[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dblCOfI[2]);
 
                     //CameraTarget
                     string stOfI = dataRow.Cells[3].Value.ToString();
@@ -744,9 +745,9 @@ namespace MelraLor
 
                     //Fill double Position with Camera
                     double[] dblToI = new double[3];
-                    double.TryParse(arrToI[0], out dblToI[0]);
-                    double.TryParse(arrToI[1], out dblToI[1]);
-                    double.TryParse(arrToI[2], out dblToI[2]);
+                    double.TryParse(arrToI[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dblToI[0]);
+                    double.TryParse(arrToI[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dblToI[1]);
+                    double.TryParse(arrToI[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dblToI[2]);
 
                     //Fill dic of POI
                     bool act = Convert.ToBoolean(dataRow.Cells[0].Value);
@@ -774,8 +775,8 @@ namespace MelraLor
             {
                 // The arrays are written out in stored order, so after a round trip through
                 // TextToField these boxes show the reordered values.
-                textCameraPosition.Text = CameraPosition[0] + ", " + CameraPosition[1] + ", " + CameraPosition[2];
-                textCameraTarget.Text = CameraTarget[0] + ", " + CameraTarget[1] + ", " + CameraTarget[2];
+                textCameraPosition.Text = string.Join(", ", CameraPosition.Select(v => v.ToString(CultureInfo.InvariantCulture)));
+                textCameraTarget.Text = string.Join(", ", CameraTarget.Select(v => v.ToString(CultureInfo.InvariantCulture)));
             }
             textTarget.Text = TargetDir;
         }
@@ -907,8 +908,8 @@ namespace MelraLor
         internal void AddPointOfInterest()
         {
             //makes Position-, and Target-String from Camera-Array
-            string sPosition = POIPosition[0] + ", " + POIPosition[1] + ", " + POIPosition[2];
-            string sTarget = POITarget[0] + ", " + POITarget[1] + ", " + POITarget[2];
+            string sPosition = string.Join(", ", POIPosition.Select(v => v.ToString(CultureInfo.InvariantCulture)));
+            string sTarget = string.Join(", ", POITarget.Select(v => v.ToString(CultureInfo.InvariantCulture)));
 
             //create Datarow and add to DataGridView
             dataGridView1.Rows.Add(true, "Position", sPosition, sTarget);

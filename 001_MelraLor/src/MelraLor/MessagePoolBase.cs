@@ -40,11 +40,13 @@ namespace MelraLor
         }
 
         /// <summary>
-        /// The created message is not added to _messages, so Dispose does not delete it.
+        /// The created message is added to _messages, so Dispose deletes it.
         /// </summary>
         public ICADdyMessage AddMessage(string key, string text)
         {
-            return CADdy.FrameManager.CreateMessage(_poolName, key, text);
+            ICADdyMessage message = CADdy.FrameManager.CreateMessage(_poolName, key, text);
+            _messages.AddLast(message);
+            return message;
         }
 
         public String GetMessage(string key)
@@ -168,6 +170,7 @@ namespace MelraLor
                 _poolName, dlg.GetType().Name + ".Title");
             System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
             toolTip.ShowAlways = true;
+            dlg.Disposed += (sender, e) => toolTip.Dispose();
             TranslateForm(dlg.GetType().Name, dlg.Controls, toolTip);
         }
 

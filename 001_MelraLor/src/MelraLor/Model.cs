@@ -100,14 +100,15 @@ namespace MelraLor
         }
 
         /// <summary>
-        /// Top-level children are never compared themselves, only their descendants, because
-        /// Child.FindChild checks below each.
+        /// Depth-first search of the top-level children and their descendants; null means no match.
         /// </summary>
         public Child FindChild(string Id)
         {
             Child c = null;
             foreach (Child child in Children)
             {
+                if (child.Id.Equals(Id))
+                    return child;
                 c = child.FindChild(Id);
                 if (c != null)
                     return c;

@@ -109,15 +109,16 @@ namespace MelraLor
             int i = 1;
             CADDYMODELLib.ICADdyUserAttributes UA1 = (CADDYMODELLib.ICADdyUserAttributes)opObject;
             CADDYMODELLib.ICADdyOpUserAttInstances opUAInsts1 = UA1.OpUserAttInstances;
-            // The index still advances after a removal, so if later items shift down, the item
-            // right after a removed one is not checked.
+            // The index advances only past a kept item, because later items shift down after a
+            // removal.
             for (CADDYMODELLib.ICADdyOpUserAttInst anOpUAI1 = opUAInsts1[i]; anOpUAI1 != null; anOpUAI1 = opUAInsts1[i])
             {
                 if (anOpUAI1.UserAttType.Name.Equals(name))
                 {
                     UA1.RemoveUserAttribute(anOpUAI1); 
                 }
-                i++;
+                else
+                    i++;
             }
         }
         

@@ -135,6 +135,8 @@ namespace MelraLor
 		/// <param name="height">Height.</param>
 		internal static ICADdyOp2DText CreateText(string text, string styleName,double factor, double height)
 		{
+			styleName = InternalStyleName (styleName);
+
 			CADdy2DPosition pos = CADdy.DataTypesManager.Create2DPosition(0, 0); 
 			CADdyAngle direction = CADdy.DataTypesManager.CreateAngle(0);
 			CADdyOpTextStyle optextStyle = CADdy.Factory2D.CreateOpTextStyleFromTextOptions(styleName);
