@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -21,8 +23,9 @@ namespace CloudExport.Tests
 	public class CloudExportTests : IDisposable
 	{
 		static readonly string bin = Path.GetDirectoryName(typeof(CloudExportTests).Assembly.Location) + "/";
-		// CmdPoolCloudExport reads the home directory once a process, so all tests share one.
-		static readonly string home = Path.Combine(Path.GetTempPath(), "CloudExportTests-" + Guid.NewGuid().ToString("N")) + "/";
+		// CmdPoolCloudExport reads the home directory once a process, so all tests share one; it holds a
+		// space, as a user's home may.
+		static readonly string home = Path.Combine(Path.GetTempPath(), "CloudExport Tests-" + Guid.NewGuid().ToString("N")) + "/";
 		static readonly string temp = home + "WebExport/temp/";
 		static readonly string dist = temp + "app/dist/";
 
@@ -74,7 +77,7 @@ namespace CloudExport.Tests
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			start();
 			ProgressBar[] bars = null;
-			for (int i = 0; i < 2000 && OpenForm("DlgLink") == null && !host.Errors.Contains("Upload wurde gestoppt."); i++) {
+			for (DateTime end = DateTime.Now.AddMinutes(3); DateTime.Now < end && OpenForm("DlgLink") == null && !host.Errors.Contains("Upload wurde gestoppt."); ) {
 				Application.DoEvents();
 				host.RunQueue();
 				Thread.Sleep(5);
@@ -125,7 +128,7 @@ namespace CloudExport.Tests
 			});
 			Assert.Empty(host.Errors);
 			Assert.Equal("3D", host.View);
-			Assert.Equal(".CADdyWebExport.ExportToWeb null null " + home + "WebExport\\temp\\ .CADdyCloudExport.Upload", host.Executed[2]);
+			Assert.Equal(".CADdyWebExport.ExportToWeb null null \"" + home + "WebExport\\temp\\\" .CADdyCloudExport.Upload", host.Executed[2]);
 			Assert.Equal(".CADdyCloudExport.Upload", host.Executed.Last());
 			Assert.Subset(new HashSet<string>(Stored().Keys), new HashSet<string> { "site/index.html", "site/model.json", "site/config.json" });
 			Assert.Contains(Stored().Keys, k => k.StartsWith("model/") && k.EndsWith(".obj"));
@@ -160,15 +163,36 @@ namespace CloudExport.Tests
 		}
 
 		[Theory]
-		[InlineData(true)] // the API is down
-		[InlineData(false)] // the storage refuses the PUT of the file: its presigned address has expired
-		public void FailedUploadShowsTheErrorThenStopsWithoutLink(bool apiDown)
+		[InlineData("down", "Fehler beim Senden der Anfrage: ")] // the API is down
+		[InlineData("expired", "Fehler beim Hochladen der Datei")] // the storage refuses the PUT of the file: its presigned address has expired
+		[InlineData("silent", "Fehler beim Senden der Anfrage für Datei")] // the API prepares the room but leaves the presign unanswered (HttpClient gives up after 100 s)
+		public void FailedUploadShowsTheErrorThenStopsWithoutLink(string apiState, string error)
 		{
-			if (apiDown)
+			if (apiState != "expired")
 				api.Stop();
+			TcpListener silent = new TcpListener(IPAddress.Loopback, 8731);
+			if (apiState == "silent") {
+				silent.Start();
+				new Thread(() => {
+					try {
+						while (true) {
+							TcpClient client = silent.AcceptTcpClient();
+							if (new StreamReader(client.GetStream()).ReadLine().StartsWith("GET")) { // the room's preparation
+								byte[] link = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 4\r\nConnection: close\r\n\r\nlink");
+								client.GetStream().Write(link, 0, link.Length);
+								client.Close();
+							}
+						}
+					} catch (Exception) { } // stopped
+				}) { IsBackground = true }.Start();
+			}
 			api.Expiry = TimeSpan.Zero;
-			Upload("index.html");
-			Assert.StartsWith(apiDown ? "Fehler beim Senden der Anfrage" : "Fehler beim Hochladen der Datei", host.Errors[0]);
+			try {
+				Upload("index.html");
+			} finally {
+				silent.Stop();
+			}
+			Assert.StartsWith(error, host.Errors[0]);
 			Assert.Equal("Upload wurde gestoppt.", host.Errors.Last());
 			Assert.Null(OpenForm("DlgLink"));
 			Assert.Empty(api.Files);

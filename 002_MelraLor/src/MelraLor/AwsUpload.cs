@@ -37,7 +37,7 @@ namespace MelraLor
 
         /// <summary>
         /// Static, so it is shared by every upload running at the same time; it is reset at the
-        /// start of each upload and cleared by any failed file.
+        /// start of each upload and cleared by a failed room preparation or any failed file.
         /// </summary>
         public static bool success = true;
 
@@ -58,9 +58,12 @@ namespace MelraLor
             frmProgress.SetFileLabel("Cloud wird vorbereitet...");
 
             // The room must be prepared before files are uploaded; if this fails it returns null,
-            // and the link dialog is given null.
+            // and the upload stops without uploading.
             string customerUrl = await AwsPrepareAsync(room);
-            await UploadFolderAsync(filePath, room);
+            if (customerUrl == null)
+                success = false;
+            else
+                await UploadFolderAsync(filePath, room);
 
             if (success == true)
             {
@@ -167,9 +170,10 @@ namespace MelraLor
                 {
                     response = await client.PutAsync(uploadUrl, null);
                 }
-                catch (HttpRequestException)
+                catch (Exception)
                 {
-                    // No answer at all (the API is down) counts as a refusal.
+                    // No answer at all (the API is down or does not answer in time) counts as a
+                    // refusal.
                     return null;
                 }
 
@@ -274,6 +278,8 @@ namespace MelraLor
                 // Lets the tracker loop end; it is set on failure as well, so the tracker never
                 // spins forever.
                 keepTracking = false;
+                // Closes the file of a streamed upload, also when the put failed before sending it.
+                content.Dispose();
             }
         }
     }

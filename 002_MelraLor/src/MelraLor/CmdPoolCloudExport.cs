@@ -25,9 +25,10 @@ namespace MelraLor
         {
             // Export model as Web App
             CADdy.FrameManager.ExecuteCommand(".op.me3d.goto3dview");
-            // The web export writes to filePath and then runs .CADdyCloudExport.Upload, so that
-            // command name must match the pool and command added above.
-            CADdy.FrameManager.ExecuteCommand(".CADdyWebExport.ExportToWeb null null "+ filePath + " .CADdyCloudExport.Upload");
+            // The web export writes to filePath, quoted as one token whatever spaces it holds, and
+            // then runs .CADdyCloudExport.Upload, so that command name must match the pool and
+            // command added above.
+            CADdy.FrameManager.ExecuteCommand(".CADdyWebExport.ExportToWeb null null \""+ filePath + "\" .CADdyCloudExport.Upload");
 
             return 0;
         }

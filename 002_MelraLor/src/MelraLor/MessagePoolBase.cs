@@ -17,7 +17,7 @@ namespace MelraLor
         private static string _poolName;
 
         /// <summary>
-        /// Never filled in the shown code, so Dispose deletes no messages.
+        /// Filled by AddMessage, so Dispose deletes every message the pool created.
         /// </summary>
         private static LinkedList<ICADdyMessage> _messages;
 
@@ -57,7 +57,9 @@ namespace MelraLor
         /// <param name="text">default text in English</param>
         public ICADdyMessage AddMessage(string key, string text)
         {
-            return CADdy.FrameManager.CreateMessage(_poolName, key, text);
+            ICADdyMessage message = CADdy.FrameManager.CreateMessage(_poolName, key, text);
+            _messages.AddLast(message);
+            return message;
         }
 
         /// <summary>
@@ -186,7 +188,7 @@ namespace MelraLor
 
         /// <summary>
         /// Every pool must implement a dispose method.
-        /// It is assumed, that derived pools delete all the messages they created.
+        /// It deletes all the messages the pool created through AddMessage.
         /// </summary>
         public virtual void Dispose()
         {
@@ -211,6 +213,7 @@ namespace MelraLor
            
             // Shows tips even when the form is not the active window.
             toolTip.ShowAlways = true;
+            dlg.Disposed += (sender, e) => toolTip.Dispose();
          
             TranslateForm(dlg.GetType().Name, dlg.Controls, toolTip);
         }
