@@ -165,7 +165,7 @@ namespace XCADdy
                 }
                 else
                 {
-                    _rModelManager.OpFontManager.ReadFontFromFile(_rCADdy.ExeDirectory + ("..\\FONT" + sName + ".fnt"));
+                    _rModelManager.OpFontManager.ReadFontFromFile(_rCADdy.ExeDirectory + ("..\\FONT\\" + sName + ".fnt"));
                 }
                 rRetFont = _rModelManager.OpFontManager.SearchFont(sName);
             }

@@ -174,6 +174,7 @@ namespace XCADdy
             // shows tips when the form is not active.
             ToolTip t1 = new ToolTip();
             t1.ShowAlways = true;
+            dlg.Disposed += (sender, e) => t1.Dispose();
 
             TranslateForm(dlg.GetType().Name, dlg.Controls, t1);
         }

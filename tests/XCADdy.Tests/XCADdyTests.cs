@@ -50,7 +50,8 @@ namespace MelraLor
 
 		public XCADdyTests()
 		{
-			Directory.CreateDirectory(_dir);
+			// The host's exe folder lies in the test's folder, as its sibling FONT does.
+			Directory.CreateDirectory(Path.Combine(_dir, "exe"));
 			_host = NewHost();
 			CADdy.Init(_host.CoCADdy);
 		}
@@ -63,7 +64,7 @@ namespace MelraLor
 
 		private Host NewHost()
 		{
-			return new Host(_dir, Path.Combine(_dir, "home"), _dir, null);
+			return new Host(Path.Combine(_dir, "exe"), Path.Combine(_dir, "home"), _dir, null);
 		}
 
 		private ICADdyCommandPools RootPools { get { return CADdy.FrameManager.RootCommandPool.CommandPools; } }
@@ -221,6 +222,10 @@ namespace MelraLor
 			Assert.NotSame(current, arial);
 			Assert.Same(arial, CADdy.rGetFont("Arial", false));
 			Assert.Same(current, CADdy.rGetFont("NoSuchFont", false));
+			// A font that is not TrueType is read from <exe>..\FONT\<name>.fnt.
+			Directory.CreateDirectory(Path.Combine(_dir, "FONT"));
+			File.WriteAllText(Path.Combine(_dir, "FONT", "Simplex.fnt"), "");
+			Assert.NotSame(current, CADdy.rGetFont("Simplex", false));
 
 			Position2D p = new Position2D(1, 2) + new Vector2D(3, 4);
 			Vector2D v = 2.0 * (p - new Position2D(1, 1));

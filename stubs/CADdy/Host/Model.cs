@@ -362,12 +362,12 @@ namespace CADdyHost
 		}
 
 		/// <summary>
-		/// Loads the font file, named as the file; a missing file loads nothing.
+		/// Loads the font file, named as the file (after the last / or \); a missing file loads nothing.
 		/// </summary>
 		public void ReadFontFromFile(string sFile)
 		{
 			if (File.Exists(sFile))
-				CreateTrueTypeFont(Path.GetFileNameWithoutExtension(sFile));
+				CreateTrueTypeFont(Path.GetFileNameWithoutExtension(sFile.Replace('\\', '/')));
 		}
 
 		public CADdyOpFont CurrentFont { get { return _fonts[0]; } }
