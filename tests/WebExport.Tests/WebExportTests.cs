@@ -34,7 +34,7 @@ namespace WebExport.Tests
         };
 
         [Fact]
-        public void Job1_LoadBuildsPoolAndMessages_UnloadRemovesPool()
+        public void LoadBuildsPoolAndMessages_UnloadRemovesPool()
         {
             Ui(() =>
             {
@@ -56,7 +56,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job2_ExportToWebOpensDialog_WithPoolTexts_Applications_DefaultTarget_LastPlacement()
+        public void ExportToWebOpensDialog_WithPoolTexts_Applications_DefaultTarget_LastPlacement()
         {
             Ui(() =>
             {
@@ -85,7 +85,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job3_TerseDialogExportsWithTerseDefaults()
+        public void TerseDialogExportsWithTerseDefaults()
         {
             Ui(() =>
             {
@@ -109,7 +109,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job4_ExportButton_ShowsInputErrors_ElseStoresSettingsAndSendsExport()
+        public void ExportButton_ShowsInputErrors_ElseStoresSettingsAndSendsExport()
         {
             Ui(() =>
             {
@@ -146,7 +146,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job5_ChoosePoint_FillsCameraAndAddsLocation_RaisedByHeight_WithDecimalPointsUnderAnyCulture()
+        public void ChoosePoint_FillsCameraAndAddsLocation_RaisedByHeight_WithDecimalPointsUnderAnyCulture()
         {
             Ui(() =>
             {
@@ -203,7 +203,7 @@ namespace WebExport.Tests
         }
 
         [Fact]
-        public void Job6_ExportWritesPackage_WithProgress_Zip_ActionAfterExport_Goto2d()
+        public void ExportWritesPackage_WithProgress_Zip_ActionAfterExport_Goto2d()
         {
             Ui(() =>
             {

@@ -293,7 +293,7 @@ namespace CADdyHost
 		}
 	}
 
-	// parts, target, fonts and what no job runs
+	// parts, target, fonts, and the 2D factory, symbols and dimensions, which no add-in runs here
 
 	internal class PartManager : ICADdyPartManager
 	{
