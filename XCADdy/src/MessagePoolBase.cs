@@ -102,7 +102,7 @@ namespace XCADdy
                 // A text box's text is user input rather than a caption, so it gets no label key.
                 if (ctrl.GetType().Name != "TextBox")
                 {
-                    AddMessage(formType + ".Label." + ctrl.Name, ((Control)ctrl).Text);
+                    AddMessage(formType + ".Label." + ctrl.Name, ctrl.Text);
                 }
 
                 // Each control gets an empty tooltip key that a translator can fill in;
@@ -115,7 +115,7 @@ namespace XCADdy
 
                 }
 
-                AddLabelMessages(formType, ((Control)ctrl).Controls);
+                AddLabelMessages(formType, ctrl.Controls);
             }
         }
 
@@ -189,7 +189,7 @@ namespace XCADdy
             {
                 if (ctrl.GetType().Name != "TextBox")
                 {
-                    ((Control)ctrl).Text = CADdy.FrameManager.GetMessage(_poolName,formType + ".Label." + ((Control)ctrl).Name);
+                    ctrl.Text = CADdy.FrameManager.GetMessage(_poolName,formType + ".Label." + ctrl.Name);
                 }
 
                 if (ctrl.GetType().Name == "ComboBox")
@@ -197,7 +197,7 @@ namespace XCADdy
                     TranslateComboMessages(formType, (ComboBox)ctrl);
                 }
 
-                string strToolTip = CADdy.FrameManager.GetMessage(_poolName,formType + ".ToolTip." + ((Control)ctrl).Name);
+                string strToolTip = CADdy.FrameManager.GetMessage(_poolName,formType + ".ToolTip." + ctrl.Name);
 
                 // An empty tooltip text means none was entered, so no tooltip is attached to the
                 // control.
@@ -207,7 +207,7 @@ namespace XCADdy
                 }
 
 
-                TranslateForm(formType, ((Control)ctrl).Controls, t);
+                TranslateForm(formType, ctrl.Controls, t);
             }
 
         }

@@ -131,9 +131,7 @@ namespace XCADdy
         /// <returns>CADdy2DPosition created out of Position2D</returns>
         public CADdy2DPosition sCADdy2DPosition()
         {
-            CADdy2DPosition sPos = CADdy.DataTypesManager.Create2DPosition(_dX, _dY);
-
-            return sPos;
+            return CADdy.DataTypesManager.Create2DPosition(_dX, _dY);
         }
 
         #endregion

@@ -209,7 +209,7 @@ namespace MelraLor
                 // Only updates the bar when the percentage changes. Example: position 512 of 2048
                 // gives 25.
                 if (progressPerc != progressPerc2)
-                    frmProgress.SetFileCurrent((int)progressPerc);
+                    frmProgress.SetFileCurrent(progressPerc);
 
                 progressPerc2 = progressPerc;
 

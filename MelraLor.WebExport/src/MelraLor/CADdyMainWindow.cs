@@ -15,7 +15,7 @@ namespace MelraLor
         public CADdyMainWindow()
         {
             Int64 ipHandle = CADdy.UIManager.MainWindowHandle;
-            pHWndMain=new IntPtr((Int64)ipHandle);
+            pHWndMain=new IntPtr(ipHandle);
         }
 
         public IntPtr Handle

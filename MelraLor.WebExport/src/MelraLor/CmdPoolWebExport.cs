@@ -87,7 +87,7 @@ namespace MelraLor
 
 		public int DoChoosePoint(int cmd, int data, string command)
 		{
-			var act = new ActChoosePoint(cmd, data);
+			new ActChoosePoint(cmd, data);
 		   return 0;
 		}
 

@@ -811,7 +811,7 @@ namespace MelraLor
         {
             // This restores the window placement under the same key that FormClosing and WndProc
             // use when saving it.
-            CADDYMODELLib.ICADdyObject newData = UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport.DlgExport", this);
+            UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport.DlgExport", this);
             UtilsDlg.Invalidate();
             MessagePoolBase.TranslateForm(this);
             FrameManager.ExecuteCommand("op.me3d.goto3dview");
@@ -880,7 +880,7 @@ namespace MelraLor
 
         private void DlgExport_FormClosing(object sender, FormClosingEventArgs e)
         {
-            CADDYMODELLib.ICADdyObject newData = UtilsDlg.SaveAuxWindow("MelraLor.CADdyWebExport.DlgExport", this);
+            UtilsDlg.SaveAuxWindow("MelraLor.CADdyWebExport.DlgExport", this);
         }
 
         protected override void WndProc(ref Message m)

@@ -64,7 +64,6 @@ namespace MelraLor
             {
             }
             // Only an exact, case-sensitive match sets the flag.
-            bool bTerse = sCmd != null && sCmd.Equals("-terse");
             Goto2D = (sGoto2D != null && sGoto2D.Equals("-goto2d"));
         }
 
@@ -112,7 +111,7 @@ namespace MelraLor
         {
             // The same window key is used for loading, saving and the min/max handler so position
             // and size round-trip.
-            ICADdyObject iObj = UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport. DlgExportTerse", this);
+            UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport. DlgExportTerse", this);
             UtilsDlg.Invalidate();
             FieldToText();
         }
@@ -134,7 +133,7 @@ namespace MelraLor
 
         private void DlgExport_FormClosing(object sender, FormClosingEventArgs e)
         {
-            ICADdyObject iObj = UtilsDlg.SaveAuxWindow("MelraLor.CADdyWebExport. DlgExportTerse", this);
+            UtilsDlg.SaveAuxWindow("MelraLor.CADdyWebExport. DlgExportTerse", this);
         }
 
         /// <summary>

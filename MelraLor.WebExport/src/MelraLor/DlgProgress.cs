@@ -82,7 +82,7 @@ namespace MelraLor
         /// </summary>
         private void DlgProgress_Load(object sender, EventArgs e)
         {
-            ICADdyObject iObj = UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport.DlgProgress", this);
+            UtilsDlg.LoadAuxWindow("MelraLor.CADdyWebExport.DlgProgress", this);
             UtilsDlg.Invalidate();
             MessagePoolBase.TranslateForm(this);
             progressBar1.Minimum = 0;

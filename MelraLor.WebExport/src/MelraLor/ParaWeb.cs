@@ -115,14 +115,14 @@ namespace MelraLor
                   // or trailing semicolons are dropped, so "a;;b;" gives two items and a missing
                   // key gives an empty list.
                   examples = example.Split(';');
-                  examples = Enumerable.ToArray<string>(Enumerable.Where<string>(examples, new Func<string, bool>(x => !string.IsNullOrEmpty(x))));
+                  examples = examples.Where(x => !string.IsNullOrEmpty(x)).ToArray();
                   examplelist = new List<string>(examples);
 
                   string UseCase = IniFile.GetIniFileString(mainFile, Name, "Anwendung", "");
 
                   script = IniFile.GetIniFileString(mainFile, Name, "Skripte", "");
                   scripts = script.Split(';');
-                  scripts = Enumerable.ToArray<string>(Enumerable.Where<string>(scripts, new Func<string, bool>(x => !string.IsNullOrEmpty(x))));
+                  scripts = scripts.Where(x => !string.IsNullOrEmpty(x)).ToArray();
                   scriptlist = new List<string>(scripts);
 
                   string Settings = IniFile.GetIniFileString(mainFile, Name, "Einstellungen", "");

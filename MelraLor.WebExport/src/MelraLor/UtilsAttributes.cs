@@ -40,8 +40,7 @@ namespace MelraLor
             // handle.
             ua.AddUserAttString(attType, value, out inst);
 
-            ICADdyOpUserAttInst oUAI = (ICADdyOpUserAttInst)inst;
-            return oUAI;
+            return (ICADdyOpUserAttInst)inst;
         }
 
 
@@ -96,8 +95,7 @@ namespace MelraLor
         public static ICADdyOpUserAttInstances FindAllOpUserAttInstances(ICADdyObject obj)
         {
             ICADdyUserAttributes UA1 = (ICADdyUserAttributes)obj;
-            ICADdyOpUserAttInstances opUAInsts1 = UA1.OpUserAttInstances;
-            return opUAInsts1;
+            return UA1.OpUserAttInstances;
         }
 
 

@@ -31,11 +31,9 @@ namespace MelraLor
 				options = opPool [i + 1];
 				// Names are returned in their friendly form, so an empty internal name appears as
 				// the default style name.
-				string friendlyStyleName = FriendlyStyleName (options.Name);
-				names [i] = friendlyStyleName;
+				names [i] = FriendlyStyleName (options.Name);
 			}
-			List<string> ls = names.ToList();
-			return ls;
+			return names.ToList();
         }
 
 		internal static string InternalStyleName(string styleName) {
