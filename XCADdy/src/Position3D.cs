@@ -90,7 +90,7 @@ namespace XCADdy
 
 
         /// <summary>
-        /// Convert Position to CADDYDATYTYPESLib position
+        /// Convert Position to CADDYDATATYPESLib vector
         /// </summary>
         /// <returns>CADdy vector object</returns>
         public CADdy3DVector sCADdy3DVector()
@@ -99,7 +99,7 @@ namespace XCADdy
 
         }
         /// <summary>
-        /// Convert Position to CADDYDATYPESLib position
+        /// Convert Position to CADDYDATATYPESLib position
         /// </summary>
         /// <returns>CADdy vector object </returns>
         public CADdy3DPosition sCADdy3DPosition()

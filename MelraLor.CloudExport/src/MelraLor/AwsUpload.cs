@@ -200,7 +200,7 @@ namespace MelraLor
             frmProgress.SetFileMin(0);
             frmProgress.SetFileMax(100);
             // Starts at -1 so the first percentage is always shown, 0 included.
-            int progressPerc2 = -1;
+            int lastProgressPerc = -1;
 
             while (keepTracking == true)
             {
@@ -208,10 +208,10 @@ namespace MelraLor
                 int progressPerc = (int)Math.Round(100.0 * ((double)stream.Position / (double)stream.Length));
                 // Only updates the bar when the percentage changes. Example: position 512 of 2048
                 // gives 25.
-                if (progressPerc != progressPerc2)
+                if (progressPerc != lastProgressPerc)
                     frmProgress.SetFileCurrent(progressPerc);
 
-                progressPerc2 = progressPerc;
+                lastProgressPerc = progressPerc;
 
                 // Short sleep so the polling loop does not spin at full speed.
                 System.Threading.Thread.Sleep(1);

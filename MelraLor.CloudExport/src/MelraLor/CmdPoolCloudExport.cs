@@ -9,9 +9,9 @@ namespace MelraLor
         /// <summary>
         /// Read when the class is first used, so the host must be connected before then.
         /// </summary>
-        private static readonly string tempPath = CADdy.TheCADdy.HomeDirectory;
+        private static readonly string homeDirectory = CADdy.TheCADdy.HomeDirectory;
 
-        private static string filePath = tempPath + "WebExport\\temp\\";
+        private static string filePath = homeDirectory + "WebExport\\temp\\";
 
         public CmdPoolCloudExport() : base("CADdyCloudExport", null)
         {

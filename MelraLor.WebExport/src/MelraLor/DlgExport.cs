@@ -37,7 +37,7 @@ namespace MelraLor
         private Label label1;
         private ComboBox comboBox1;
         private CheckBox checkCastShadow;
-        private static DlgExport h;
+        private static DlgExport _theDialog;
         private ToolTip toolTip1;
         internal static int CurrentApplication;
         internal string TargetDir;
@@ -577,8 +577,8 @@ namespace MelraLor
 
         internal static DlgExport TheDialog
         {
-            get => h;
-            set => h = value;
+            get => _theDialog;
+            set => _theDialog = value;
         }
 
         public DlgExport()

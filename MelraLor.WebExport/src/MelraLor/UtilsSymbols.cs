@@ -30,8 +30,8 @@ namespace MelraLor
 			names = new string[libIDs.Count];
 
 			int id = 0;
-			foreach (string ols in libIDs) {
-				names [id] = ols;
+			foreach (string symbolName in libIDs) {
+				names [id] = symbolName;
 				id++;
 			}
 			return names;
@@ -107,10 +107,10 @@ namespace MelraLor
 			// Walks only the direct children of the group; nested groups are not searched.
 			for (ICADdyChild child = parent.First; child != null; child = child.Next)
 			{
-				ICADdyObject cato = (ICADdyObject)child;
+				ICADdyObject childObject = (ICADdyObject)child;
 				// Only children whose class name is "XOpSymbol" are cast to a symbol; other
 				// children are skipped.
-				if (cato.ClassInfo.Name.Equals("XOpSymbol")) {
+				if (childObject.ClassInfo.Name.Equals("XOpSymbol")) {
 					ICADdyOp2DSymbol sym = (ICADdyOp2DSymbol)child;
 					// Slashes are stripped before comparing, so "TOOLS/CROSS" in the model matches
 					// a symbolName of "TOOLS/CROSS" only if it is given as "TOOLSCROSS".
