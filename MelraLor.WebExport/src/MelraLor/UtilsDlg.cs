@@ -32,7 +32,7 @@ namespace MelraLor
         /// Puts the form where it was saved last; a width of 0 means it never was, and the form
         /// keeps its own placement.
         /// </summary>
-        internal static ICADdyObject LoadAuxWindow(string key, Form form)
+        internal static void LoadAuxWindow(string key, Form form)
         {
             ICADdyObject data = AuxWindow(key);
             int width = Convert.ToInt32(data["Width"]);
@@ -41,13 +41,12 @@ namespace MelraLor
                 form.StartPosition = FormStartPosition.Manual;
                 form.SetBounds(Convert.ToInt32(data["Left"]), Convert.ToInt32(data["Top"]), width, Convert.ToInt32(data["Height"]));
             }
-            return data;
         }
 
         /// <summary>
         /// Saves the form's normal placement, also while it is minimized or maximized.
         /// </summary>
-        internal static ICADdyObject SaveAuxWindow(string key, Form form)
+        internal static void SaveAuxWindow(string key, Form form)
         {
             ICADdyObject data = AuxWindow(key);
             Rectangle bounds = form.WindowState == FormWindowState.Normal ? form.Bounds : form.RestoreBounds;
@@ -55,7 +54,6 @@ namespace MelraLor
             data["Top"] = bounds.Top;
             data["Width"] = bounds.Width;
             data["Height"] = bounds.Height;
-            return data;
         }
 
         /// <summary>
